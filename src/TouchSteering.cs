@@ -51,13 +51,17 @@ public class TouchSteering : MonoBehaviour
                 {
                     float num = (360f + (Mathf.Atan2(hit.point.x - this.myTransform.position.x, hit.point.y - this.myTransform.position.y) * 57.29578f)) % 360f;
                     // A jump above 300 degrees means the angle crossed the 0/360 seam. For
-                    // example, going from 350 to 10 adds 360 + 10 - 350 = 20. A backward crossing,
-                    // for example from 10 to 350, adds nothing.
+                    // example, going from 350 to 10 adds 360 + 10 - 350 = 20, and a backward
+                    // crossing from 10 to 350 adds 350 - 360 - 10 = -20.
                     if (Mathf.Abs((float)(num - this.previousAngle)) > 300f)
                     {
                         if ((num - (float)this.previousAngle) < 0f)
                         {
                             this.angleSum += ((360f + num) - (float)this.previousAngle);
+                        }
+                        else
+                        {
+                            this.angleSum += (num - 360f) - (float)this.previousAngle;
                         }
                     }
                     else

@@ -47,6 +47,18 @@ public class LevelTests : Scene
 	}
 
 	[Fact]
+	public void WheelTurnsAlikeBothWaysAcrossItsTop()
+	{
+		Drag(330, 390, 10);
+		float right = Truck.steeringInput.normalizedTurn;
+		Program.Touch();
+		Program.Run(2.5f);
+		Drag(30, -30, -10);
+		Assert.Equal(60f / 360, right, 3);
+		Assert.Equal(-right, Truck.steeringInput.normalizedTurn, 3);
+	}
+
+	[Fact]
 	public void WheelClampsAtMaxRotationAndSpringsBackWithGrip()
 	{
 		Drag(10, 400, 30);
