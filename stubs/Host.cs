@@ -99,15 +99,8 @@ namespace UnityEngine
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
 			if (m == null)
 				return;
-			try
-			{
-				if (m.Invoke(b, args) is IEnumerator routine)
-					Run(b, routine);
-			}
-			catch (TargetInvocationException e)
-			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Throw(e.InnerException);
-			}
+			if (m.Invoke(b, args) is IEnumerator routine)
+				Run(b, routine);
 		}
 
 		// As in the engine, a coroutine runs at once up to its first yield.
