@@ -13,6 +13,9 @@ public class touchInput : MonoBehaviour
     public Texture2D transmissionReverse;
     public WheelCollider FrontLeftWheel;
     public WheelCollider FrontRightWheel;
+    // The finger on each pedal, so it is released wherever that finger lifts or is cancelled.
+    private int gasFinger = -1;
+    private int brakeFinger = -1;
 
     public touchInput()
     {
@@ -45,6 +48,7 @@ public class touchInput : MonoBehaviour
             {
                 FrontLeftWheel.brakeTorque = 0f;
                 FrontRightWheel.brakeTorque = 0f;
+                this.gasFinger = touch.fingerId;
                 // Reverse is expressed as negative gas rather than a separate gear, so the toggle
                 // only takes effect on the next gas press.
                 if (!this.isReverse)
@@ -56,26 +60,29 @@ public class touchInput : MonoBehaviour
                     bus.gasInput = -1;
                 }
             }
-            else if ((touch.phase == TouchPhase.Ended) && this.gasPedal.HitTest(touch.position))
+            else if (((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled)) && (touch.fingerId == this.gasFinger))
             {
                 // Lifting off the gas leaves a light drag torque of 2 instead of zero, so the
                 // vehicle slowly coasts down.
                 FrontLeftWheel.brakeTorque = 2f;
                 FrontRightWheel.brakeTorque = 2f;
                 bus.gasInput = 0;
+                this.gasFinger = -1;
             }
             if ((touch.phase == TouchPhase.Began) && this.brakePedal.HitTest(touch.position))
             {
+                this.brakeFinger = touch.fingerId;
                 bus.gasInput = 0;
                 FrontLeftWheel.brakeTorque = 40f;
                 FrontRightWheel.brakeTorque = 40f;
             }
-            else if ((touch.phase == TouchPhase.Ended) && this.brakePedal.HitTest(touch.position))
+            else if (((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled)) && (touch.fingerId == this.brakeFinger))
             {
                 // Releasing the brake sets torque to zero, which also removes the coasting drag of
                 // 2.
                 FrontLeftWheel.brakeTorque = 0f;
                 FrontRightWheel.brakeTorque = 0f;
+                this.brakeFinger = -1;
             }
             // Each touch that begins on the toggle flips the direction and swaps its texture,
             // keeping the texture in step with isReverse.

@@ -6,12 +6,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
+		public int fingerId;
 	}
 
 	public static class Input

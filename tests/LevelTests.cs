@@ -104,6 +104,9 @@ public class LevelTests : Scene
 		Assert.Equal(40, Truck.FrontRightWheel.brakeTorque);
 		Tap(640, 80, TouchPhase.Ended);
 		Assert.Equal(0, Truck.FrontLeftWheel.brakeTorque);
+		Tap(740, 80, TouchPhase.Began);
+		Tap(400, 240, TouchPhase.Ended);
+		Assert.Equal(0, Truck.gasInput);
 	}
 
 	[Fact]
