@@ -120,7 +120,14 @@ public class controlScript : MonoBehaviour
 	public virtual void pauseResumeBtn()
 	{
 		AudioListener.pause = false;
-		StartCoroutine(waitTime(0, false, false));
+		// A pause still waiting for its panel is called off, as time has not been frozen yet.
+		if(isPause == true)
+		{
+			StopAllCoroutines();
+			isPause = false;
+		}
+		else
+			StartCoroutine(waitTime(0, false, false));
 		hudHolder.animation.Play("pauseDownAnimation");
 		foreach(GameObject cButton in controlBtns)
 			cButton.GetComponent<Button>().interactable = true;

@@ -104,6 +104,8 @@ namespace UnityEngine
 
 		public void StartCoroutine(IEnumerator routine) { Host.Run(this, routine); }
 
+		public void StopAllCoroutines() { Host.routines.RemoveAll(r => r.owner == this); }
+
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Host.invokes.Add(new Host.Invoke { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });

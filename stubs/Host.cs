@@ -10,11 +10,11 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal class Invoke { public MonoBehaviour owner; public string method; public float due, rate; }
-		class Routine { public MonoBehaviour owner; public IEnumerator body; public float due; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator body; public float due; }
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Invoke> invokes = new List<Invoke>();
-		static List<Routine> routines = new List<Routine>();
+		internal static List<Routine> routines = new List<Routine>();
 		internal static string pendingLevel;
 		public static List<string> log = new List<string>();
 

@@ -179,6 +179,11 @@ public class LevelTests : Scene
 	public void PauseFreezesTimeAndResumeGivesItBack()
 	{
 		Gui.pauseBtn();
+		Host.Step();
+		Gui.pauseResumeBtn();
+		Program.Run(0.6f);
+		Assert.Equal(1, Time.timeScale);
+		Gui.pauseBtn();
 		Program.Run(0.6f);
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(AudioListener.pause);
