@@ -31,11 +31,10 @@ public class TouchSteering : MonoBehaviour
 
     public void RotateWheelIfTouched()
     {
-        RaycastHit hit = new RaycastHit();
         TouchInfos infos = this.isGameObjectTouched(this.name);
         if (infos.isTouched)
         {
-            hit = infos.hitInfo;
+            RaycastHit hit = infos.hitInfo;
             // Touches within 0.02 units of the hub are ignored because the angle from the centre
             // is unstable there.
             if (Vector3.Distance(hit.point, this.myTransform.position) > 0.02f)
@@ -44,34 +43,34 @@ public class TouchSteering : MonoBehaviour
                 // first contact it only records the start angle, without turning the wheel.
                 if (this.firstAngle == 0f)
                 {
-                    this.firstAngle = Mathf.Atan2(hit.point.x - this.myTransform.position.x, hit.point.y - this.myTransform.position.y) * 57.29578f;
+                    this.firstAngle = Mathf.Atan2(hit.point.x - this.myTransform.position.x, hit.point.y - this.myTransform.position.y) * Mathf.Rad2Deg;
                     this.previousAngle = (360f + this.firstAngle) % 360f;
                 }
                 else
                 {
-                    float num = (360f + (Mathf.Atan2(hit.point.x - this.myTransform.position.x, hit.point.y - this.myTransform.position.y) * 57.29578f)) % 360f;
+                    float angle = (360f + (Mathf.Atan2(hit.point.x - this.myTransform.position.x, hit.point.y - this.myTransform.position.y) * Mathf.Rad2Deg)) % 360f;
                     // A jump above 300 degrees means the angle crossed the 0/360 seam. For
                     // example, going from 350 to 10 adds 360 + 10 - 350 = 20, and a backward
                     // crossing from 10 to 350 adds 350 - 360 - 10 = -20.
-                    if (Mathf.Abs((float)(num - this.previousAngle)) > 300f)
+                    if (Mathf.Abs(angle - this.previousAngle) > 300f)
                     {
-                        if ((num - (float)this.previousAngle) < 0f)
+                        if ((angle - this.previousAngle) < 0f)
                         {
-                            this.angleSum += ((360f + num) - (float)this.previousAngle);
+                            this.angleSum += ((360f + angle) - this.previousAngle);
                         }
                         else
                         {
-                            this.angleSum += (num - 360f) - (float)this.previousAngle;
+                            this.angleSum += (angle - 360f) - this.previousAngle;
                         }
                     }
                     else
                     {
-                        this.angleSum += num - (float)this.previousAngle;
+                        this.angleSum += angle - this.previousAngle;
                     }
                     // The total is clamped to plus or minus MAX_ROTATION, so normalizedTurn stays
                     // within -1 to 1.
-                    this.angleSum = Mathf.Clamp(this.angleSum, (float)-this.MAX_ROTATION, (float)this.MAX_ROTATION);
-                    this.previousAngle = num;
+                    this.angleSum = Mathf.Clamp(this.angleSum, -this.MAX_ROTATION, this.MAX_ROTATION);
+                    this.previousAngle = angle;
                 }
             }
         }
@@ -94,35 +93,32 @@ public class TouchSteering : MonoBehaviour
     public TouchInfos isGameObjectTouched(string objName)
     {
         Touch touch;
-        int num2 = 0;
+        int i = 0;
         int length = Input.touches.Length;
-        while (num2 < length)
+        while (i < length)
         {
-            touch = Input.touches[num2];
-            Vector2 position = touch.position;
-            Ray ray = this.camToUse.ScreenPointToRay(position);
-            RaycastHit hit = new RaycastHit();
+            touch = Input.touches[i];
+            Ray ray = this.camToUse.ScreenPointToRay(touch.position);
+            RaycastHit hit;
             // Only the nearest raycast hit is tested, so another collider in front of the wheel
             // blocks the touch. The first matching touch wins.
             if (Physics.Raycast(ray, out hit) && (hit.collider.gameObject.name == objName))
             {
-                TouchInfos infos = new TouchInfos(true, hit, Input.touches[num2]);
-                return infos;
+                return new TouchInfos(true, hit, touch);
             }
-            num2++;
+            i++;
         }
-        TouchInfos infos2 = new TouchInfos(false);
-        return infos2;
+        return new TouchInfos(false);
     }
 
     public bool checkTouch(Vector2 position)
     {
-        int num = 0;
+        int i = 0;
         int length = Input.touches.Length;
-        while (num < length)
+        while (i < length)
         {
             Ray ray = this.camToUse.ScreenPointToRay(position);
-            RaycastHit hit = new RaycastHit();
+            RaycastHit hit;
             // The loop returns on its first pass. It uses the position argument rather than the
             // touches, and only reports whether any touch exists and the ray hits something.
             return Physics.Raycast(ray, out hit);
