@@ -23,8 +23,7 @@ public class DriveScript : MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on while driving.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	public virtual void Start () 

@@ -30,6 +30,11 @@ namespace UnityEngine
 		public static int sleepTimeout, width = 800, height = 480;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class AudioListener
 	{
 		public static bool pause;
