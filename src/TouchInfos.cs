@@ -8,19 +8,19 @@ public class TouchInfos
     public RaycastHit hitInfo;
     public Touch touchInfo;
 
-    public TouchInfos(bool b, RaycastHit h, Touch t)
+    public TouchInfos(bool isTouched, RaycastHit hitInfo, Touch touchInfo)
     {
-        this.isTouched = b;
-        this.hitInfo = h;
-        this.touchInfo = t;
+        this.isTouched = isTouched;
+        this.hitInfo = hitInfo;
+        this.touchInfo = touchInfo;
     }
 
     /// <summary>
     /// With this overload, hitInfo and touchInfo keep their default values and should only be read
     /// when isTouched is true.
     /// </summary>
-    public TouchInfos(bool b)
+    public TouchInfos(bool isTouched)
     {
-        this.isTouched = b;
+        this.isTouched = isTouched;
     }
 }
