@@ -10,10 +10,6 @@ public class hitSomething : MonoBehaviour
 {
     public controlScript guiController;
 
-    public hitSomething()
-    {
-    }
-
     public void OnCollisionEnter(Collision collision)
     {
         if (collision.gameObject.tag != "noHit")

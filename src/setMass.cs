@@ -6,10 +6,6 @@ public class setMass : MonoBehaviour
 {
     public Transform centerOfMass;
 
-    public setMass()
-    {
-    }
-
     /// <summary>
     /// The marker's localPosition is used directly, so it must be a direct child of the Rigidbody's
     /// transform.

@@ -17,10 +17,6 @@ public class touchInput : MonoBehaviour
     private int gasFinger = -1;
     private int brakeFinger = -1;
 
-    public touchInput()
-    {
-    }
-
     /// <summary>
     /// A brake torque of 100 is applied at start only when the vehicle's brakeInput flag is set.
     /// The first gas press clears it.
@@ -39,11 +35,11 @@ public class touchInput : MonoBehaviour
         // Every touch is checked against all three controls independently, so one touch landing on
         // overlapping textures can trigger several of them.
         Touch touch;
-        int num = 0;
+        int i = 0;
         int length = Input.touches.Length;
-        while (num < length)
+        while (i < length)
         {
-            touch = Input.touches[num];
+            touch = Input.touches[i];
             if ((touch.phase == TouchPhase.Began) && this.gasPedal.HitTest(touch.position))
             {
                 FrontLeftWheel.brakeTorque = 0f;
@@ -99,7 +95,7 @@ public class touchInput : MonoBehaviour
                     this.isReverse = false;
                 }
             }
-            num++;
+            i++;
         }
     }
 }

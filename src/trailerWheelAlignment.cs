@@ -8,10 +8,6 @@ public class trailerWheelAlignment : MonoBehaviour
     private float RotationValue;
     private int wheelRotation;
 
-    public trailerWheelAlignment()
-    {
-    }
-
     public void Start()
     {
         // Wheels named "Fr" or "Rr" get a 180 degree roll so that mirrored meshes face outward.
@@ -23,7 +19,7 @@ public class trailerWheelAlignment : MonoBehaviour
 
     public void FixedUpdate()
     {
-        base.transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, (float)this.wheelRotation);
+        base.transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, this.wheelRotation);
         // Converts rpm to degrees per second (rpm * 360 / 60 = rpm * 6). For example, 100 rpm
         // gives 600 degrees per second.
         RotationValue += (CorrespondingCollider.rpm * 6f) * Time.deltaTime;

@@ -8,14 +8,10 @@ public class wheelBoardAlignment : MonoBehaviour
     private float RotationValue;
     private int wheelRotation;
 
-    public wheelBoardAlignment()
-    {
-    }
-
     public void FixedUpdate()
     {
         // RotationValue and wheelRotation are never changed here and stay 0, so the mesh only
         // follows the collider's orientation and steer angle. It does not spin.
-        base.transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, (float)this.wheelRotation);
+        base.transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, this.wheelRotation);
     }
 }
